@@ -184,7 +184,7 @@ namespace jordan_svd
 		protected void createSFromAlg(double[] s)
 		{
 			S = new double[mdim[0],mdim[1]];
-			for(int i=0;i<mdim[0];i++)
+			for(int i=0;i<s.Length;i++)
 			{
 				S[i,i] = s[i];
 			}
