@@ -87,11 +87,10 @@ namespace jordan_svd
 						break;}
 
 					double[,] v = GMatrix.GetClone(svdE.V);
-					double[,] vt = GMatrix.Transpose(v);
-					double[,] tmpEF = GMatrix.Multiply(F,vt);
+					double[,] tmpEF = GMatrix.Multiply(F,v);
 					int ver = tmpEF.GetLength(0);
 					int hor = tmpEF.GetLength(1);
-					// Keeps the last kapa-rank columns of F·vt, as many as E lacks in column rank.
+					// E·V has its last kapa-rank columns zero; keeps those columns of F·V.
 					double[,] tmpF = GMatrix.GetMatrix2(0,ver,
 						hor-(kapa-rank),hor,tmpEF);
 
@@ -110,17 +109,17 @@ namespace jordan_svd
 					double[,] U2 = GMatrix.GetClone(svdc.U);
 					int row = U2.GetLength(0);
 					int col = U2.GetLength(1);
-					// The last null2 columns of U2, null2 being the row count of tmpF minus its
-					// rank.
-					double[,] wtilda = GMatrix.GetMatrix2(0,row,col-null2,col,U2);
+					// The rows that annihilate tmpF: the transpose of the last null2 columns of U2,
+					// null2 being the row count of tmpF minus its rank.
+					double[,] wtilda = GMatrix.Transpose(GMatrix.GetMatrix2(0,row,col-null2,col,U2));
 
 					lamda = wtilda.GetLength(0);
 					// E and F keep their first rank columns, so the new column count is the old
 					// rank.
 					kapa = rank;
-					double[,] skod = GMatrix.Multiply(GMatrix.Multiply(wtilda,E),vt);
+					double[,] skod = GMatrix.Multiply(GMatrix.Multiply(wtilda,E),v);
 					E = GMatrix.GetMatrix2(0,skod.GetLength(0),0,rank,skod);
-					double[,] tmpFF = GMatrix.Multiply(GMatrix.Multiply(wtilda,F),vt);
+					double[,] tmpFF = GMatrix.Multiply(GMatrix.Multiply(wtilda,F),v);
 					F = GMatrix.GetMatrix2(0,tmpFF.GetLength(0),0,rank,tmpFF);
 
 				}
