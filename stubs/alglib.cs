@@ -135,10 +135,11 @@ public class alglib
 			wi[j] = evd.EigenValues[j].Imaginary;}
 		vr = vneeded == 1 || vneeded == 3 ? evd.EigenVectors.ToArray() : new double[0,0];
 		vl = new double[vneeded >= 2 ? n : 0,vneeded >= 2 ? n : 0];
+		Matrix<Complex> mc = m.ToComplex();
 		for(int j=0;j<vl.GetLength(0);j++)
 		{	// u'·A = w·u' makes u a null vector of (A - w·I)': the last column of U in its SVD,
 			// turned so that its largest entry is real.
-			Matrix<Complex> c = m.ToComplex()-Matrix<Complex>.Build.DenseIdentity(n)*evd.EigenValues[j];
+			Matrix<Complex> c = mc-Matrix<Complex>.Build.DenseIdentity(n)*evd.EigenValues[j];
 			Vector<Complex> u = c.Svd(true).U.Column(n-1);
 			Complex p = u[u.AbsoluteMaximumIndex()];
 			u = u*(Complex.Conjugate(p)/p.Magnitude);
