@@ -326,7 +326,7 @@ namespace jordan_svd
 
 
 			GMatrix.SetMatrix(rows,0, mB, GMatrix.Identity(K-cols,K-cols));
-			GMatrix.SetMatrix(rows,cols, mB, GMatrix.Zeroes(K-cols,cols));
+			GMatrix.SetMatrix(rows,K-cols, mB, GMatrix.Zeroes(K-cols,cols));
 
 			double[,] mAs = new double[r,K];
 			double[,] mBs = new double[r,K];
@@ -347,7 +347,7 @@ namespace jordan_svd
 				pos++;}
 
 			GMatrix.SetMatrix(rows,0, mBs, GMatrix.Identity(K-cols,K-cols));
-			GMatrix.SetMatrix(rows,cols, mBs, GMatrix.Zeroes(K-cols,cols));
+			GMatrix.SetMatrix(rows,K-cols, mBs, GMatrix.Zeroes(K-cols,cols));
 
 			int col = mB.GetLength(0);
 			double[] p =   GMatrix.ZeroesOne(col);

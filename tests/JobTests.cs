@@ -62,11 +62,14 @@ public class JobTests
 		Assert.True(zpmc.svdCount >= 1);
 	}
 
-	[Fact]
-	public void SolveComputesNothingForAZeroLeadingPencil()
+	// A0 = 0 with A1 = I, and [s 1], whose pencil is reduced until it is empty.
+	[Theory]
+	[InlineData("0 0\n0 0\n\n1 0\n0 1")]
+	[InlineData("1 0\n\n0 1")]
+	public void SolveComputesNothingForAPolynomialWithoutZeros(string typed)
 	{
 		ZeroPolynomialMatrixCalculation zpmc = new ZeroPolynomialMatrixCalculation();
-		zpmc.setPolionimikoPinaka(MainForm.readPolinomial("0 0\n0 0\n\n1 0\n0 1"));
+		zpmc.setPolionimikoPinaka(MainForm.readPolinomial(typed));
 		zpmc.solve();
 		Assert.Null(zpmc.resultReal);
 		Assert.Null(zpmc.resultIm);
@@ -79,6 +82,8 @@ public class JobTests
 		ZeroPolynomialMatrixCalculation zpmc = new ZeroPolynomialMatrixCalculation();
 		Assert.True(zpmc.condtest(MainForm.readPolinomial("1\n\n-2.5\n\n1")));
 		Assert.False(zpmc.condtest(MainForm.readPolinomial("1\n\n-3\n\n2")));
+		// (s+1)(s³+2): the third powers of its zeros sum to -7, those of its reverse's to -2.5.
+		Assert.False(zpmc.condtest(MainForm.readPolinomial("1\n\n1\n\n0\n\n2\n\n2")));
 	}
 
 	[Fact]
