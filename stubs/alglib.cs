@@ -95,14 +95,14 @@ public class alglib
 	public static bool rmatrixsvd(double[,] a, int m, int n, int uneeded, int vtneeded, int additionalmemory,
 		out double[] w, out double[,] u, out double[,] vt)
 	{
-		if(Math.Min(m,n) == 0)
+		int k = Math.Min(m,n);
+		if(k == 0)
 		{	// An empty matrix has no singular values, and its U and V' are identities.
 			w = new double[0];
 			u = Matrix<double>.Build.DenseIdentity(m,uneeded == 2 ? m : 0).ToArray();
 			vt = Matrix<double>.Build.DenseIdentity(vtneeded == 2 ? n : 0,n).ToArray();
 			return true;}
 		Svd<double> svd = Matrix<double>.Build.Dense(m,n,(i,j) => a[i,j]).Svd(uneeded > 0 || vtneeded > 0);
-		int k = Math.Min(m,n);
 		w = svd.S.ToArray();
 		u = uneeded == 0 ? new double[0,0] : svd.U.SubMatrix(0,m,0,uneeded == 1 ? k : m).ToArray();
 		vt = vtneeded == 0 ? new double[0,0] : svd.VT.SubMatrix(0,vtneeded == 1 ? k : n,0,n).ToArray();
