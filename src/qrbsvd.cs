@@ -106,7 +106,7 @@ namespace jordan_svd
 			for(int i = 0;i<z.Length;i++)
 			{	s+=(z[i]*z[i]);}
 
-			return (double)Math.Sqrt(s);}
+			return Math.Sqrt(s);}
 	
 
 	
@@ -137,7 +137,7 @@ namespace jordan_svd
 		public double[] diag(double[,] a)
 		{	int m = a.GetLength(0);
 			int n = a.GetLength(1);
-			int mindim = (int)Math.Min(m,n);
+			int mindim = Math.Min(m,n);
 			double[] dg = new double[mindim];
 
 			for(int i=0;i<mindim;i++)
@@ -236,7 +236,7 @@ namespace jordan_svd
 			S = transpose(A);
 			V = identity(n,n);
 
-			while(delta > tol && count< (int)maxiter)
+			while(delta > tol && count< maxiter)
 			{	qr(transpose(S));
 
 				S = qrS;
