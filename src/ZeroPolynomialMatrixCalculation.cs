@@ -42,7 +42,7 @@ namespace jordan_svd
 			svdTotalTime = 0;
 
 			qrbsvd svdc;
-			PerformanceCounter pc1 = new PerformanceCounter();
+			PerformanceCounter pc1;
 			PerformanceCounter pc2 = new PerformanceCounter();
 			pc2.startCount();
 
@@ -222,13 +222,10 @@ namespace jordan_svd
 				alglib.rmatrixinverse(ref I,out info,out report);
 				double[,] tmp = GMatrix.Multiply(I,mF);
 				int dim = tmp.GetLength(0);
-				wr = new double[dim];
-				wi = new double[dim];
-				double[,] vr = new double[dim,dim];
-				double[,] vl = new double[dim,dim];
+				double[,] vr;
+				double[,] vl;
 				// dienergopoihsh 
 				PerformanceCounter pc = new PerformanceCounter();
-				pc = new PerformanceCounter();
 				pc.startCount();
 				// The zeros are the eigenvalues of inv(E)·F, real parts in wr and imaginary parts
 				// in wi.
@@ -245,12 +242,11 @@ namespace jordan_svd
 		/// </summary>
 		public bool isZeroMatrix(double[,]  mz)
 		{
-			bool ispresent = true;
 			for(int i=0;i<mz.GetLength(0);i++)
 				for(int j=0;j<mz.GetLength(1);j++)
 					if(mz[i,j] != 0)
 						return false;
-			return ispresent;
+			return true;
 		}
 		
 		/// <summary>
@@ -259,7 +255,7 @@ namespace jordan_svd
 		/// </summary>
 		public int[] calculatePolaplotita()
 		{
-			double EPS = (1e-7);
+			double EPS = 1e-7;
 			int[] result = new int[resultReal.Length];
 			int[] found = new int[resultReal.Length];
 			for(int i=0;i<resultReal.Length;i++)
@@ -349,13 +345,12 @@ namespace jordan_svd
 			GMatrix.SetMatrix(rows,0, mBs, GMatrix.Identity(K-cols,K-cols));
 			GMatrix.SetMatrix(rows,K-cols, mBs, GMatrix.Zeroes(K-cols,cols));
 
-			int col = mB.GetLength(0);
-			double[] p =   GMatrix.ZeroesOne(col);
-			double[] vA = GMatrix.ZeroesOne(col);
-			double[] vB = GMatrix.ZeroesOne(col);
+			double[] p =   GMatrix.ZeroesOne(r);
+			double[] vA = GMatrix.ZeroesOne(r);
+			double[] vB = GMatrix.ZeroesOne(r);
 
 			// Ypologismos trace isdinamou poleiou
-			for(int i=0; i<col;i++)
+			for(int i=0; i<r;i++)
 			{	
 				double[,]  tmpC1 = GMatrix.GetClone(mA);
 				int _info;
