@@ -353,16 +353,16 @@ namespace jordan_svd
 			for(int i=0; i<r;i++)
 			{	
 				double[,]  tmpC1 = GMatrix.GetClone(mA);
-				int _info;
-				alglib.matinvreport _report;
-				alglib.rmatrixinverse(ref tmpC1,out _info,out _report);
+				int info;
+				alglib.matinvreport report;
+				alglib.rmatrixinverse(ref tmpC1,out info,out report);
 
 				double[,] IA = GMatrix.Pow(GMatrix.Multiply(tmpC1,mB),i);
 				vA[i] = GMatrix.Trace(IA);
 				
 				
 				double[,] tmpC2 = GMatrix.GetClone(mAs);
-				alglib.rmatrixinverse(ref tmpC2,out _info,out _report);
+				alglib.rmatrixinverse(ref tmpC2,out info,out report);
 				
 				double[,] IB = GMatrix.Pow(GMatrix.Multiply(tmpC2,mBs),i);
 				
