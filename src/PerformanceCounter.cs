@@ -9,7 +9,7 @@ namespace jordan_svd
 	{ 
 		public long startPerf;
 		public long stopPerf;
-		public long totalPref;
+		public long totalPerf;
 		public long tickCount;
 		[DllImport("Kernel32.dll")]
 		public static extern bool QueryPerformanceCounter(
@@ -22,7 +22,7 @@ namespace jordan_svd
 		public static extern long GetTickCount();
 		
 		public PerformanceCounter()
-		{	totalPref = 0;
+		{	totalPerf = 0;
 		}
 
 		public void startCount()
@@ -36,7 +36,7 @@ namespace jordan_svd
 			stopPerf = QueryPerformanceCounter();
 			// Overwritten on each stop, not summed; it is in counter ticks, so divide by
 			// QueryPerformanceFrequency for seconds.
-			totalPref = stopPerf-startPerf;
+			totalPerf = stopPerf-startPerf;
 		}
 
 		public long QueryPerformanceCounter()

@@ -70,7 +70,7 @@ namespace jordan_svd
 				qrbsvd svdE = new qrbsvd();
 				svdE.solveAlgSvd(E);
 				pc1.stopCount();
-				svdTotalTime +=pc1.totalPref;
+				svdTotalTime +=pc1.totalPerf;
 
 				int rank = svdE.Rank();
 				if(rank==0)
@@ -102,7 +102,7 @@ namespace jordan_svd
 					svdc = new qrbsvd();
 					svdc.solveAlgSvd(tmpF);
 					pc1.stopCount();
-					svdTotalTime +=pc1.totalPref;
+					svdTotalTime +=pc1.totalPerf;
 
 					ver = tmpF.GetLength(0);
 					int null2 = ver-svdc.Rank();
@@ -141,7 +141,7 @@ namespace jordan_svd
 					svdc = new qrbsvd();
 					svdc.solveAlgSvd(tmpF);
 					pc1.stopCount();
-					svdTotalTime +=pc1.totalPref;
+					svdTotalTime +=pc1.totalPerf;
 
 					
 					int null2 = tmpF.GetLength(1)-svdc.Rank();
@@ -165,7 +165,7 @@ namespace jordan_svd
 
 
 			pc2.stopCount();
-			totalTime = pc2.totalPref;
+			totalTime = pc2.totalPerf;
 		}
 
 		public void generateEandF()
@@ -231,7 +231,7 @@ namespace jordan_svd
 				// in wi.
 				alglib.rmatrixevd(tmp, dim, 3, out wr , out wi, out vr, out vl );
 				pc.stopCount();
-				eigTotalTime = pc.totalPref; 
+				eigTotalTime = pc.totalPerf; 
 			}
 			
 		}

@@ -23,7 +23,7 @@ namespace jordan_svd
 		protected double[,] qrQ;
 		protected double[,] qrS;
 		public int rowDimension;
-		public int columnDimention;
+		public int columnDimension;
 	
 		public qrbsvd()
 		{ 
@@ -228,7 +228,7 @@ namespace jordan_svd
 			mdim[0] = m;
 			mdim[1]=n;
 			rowDimension = m;
-			columnDimention = n;
+			columnDimension = n;
 			maxiter = 100*maxMdim();
 			count = 0;
 
