@@ -65,7 +65,7 @@ namespace jordan_svd
 			this.okBtn.TabIndex = 1;
 			this.okBtn.Text = "OK";
 			this.okBtn.UseVisualStyleBackColor = true;
-			this.okBtn.Click += new System.EventHandler(this.button1_Click);
+			this.okBtn.Click += new System.EventHandler(this.okBtn_Click);
 			// 
 			// cancelBtn
 			// 
@@ -94,10 +94,9 @@ namespace jordan_svd
 		#endregion
 
 		/// <summary>
-		/// arrayATxt is public so the opener can read the typed matrix text once the dialog returns
-		/// OK.
+		/// Closes with OK; arrayATxt is public so the opener can then read the typed matrix text.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void okBtn_Click(object sender, System.EventArgs e)
 		{
 			this.DialogResult = DialogResult.OK;
 			Close();
